@@ -33,8 +33,8 @@ public class BomberEnemyAI : MonoBehaviour
     // Navmesh
     private NavMeshAgent agent;
     /// <summary>
-    /// Overwritten in Start from plantBomb.fpsStuffToBeDisable; the array only grows, so if it is
-    /// longer than that list, the copy loop reads past the source's end.
+    /// Overwritten in Start from plantBomb.fpsStuffToBeDisable; the array is resized to that list's
+    /// length first.
     /// </summary>
     public GameObject[] playerDependency = new GameObject[4];
     [Range(0, 10)]
@@ -80,7 +80,7 @@ public class BomberEnemyAI : MonoBehaviour
             {
                 smoothFollow.SetTarget(enemyCameraTarget);
             }
-            if(playerDependency.Length < GameController.instance.plantBomb.fpsStuffToBeDisable.Length)
+            if(playerDependency.Length != GameController.instance.plantBomb.fpsStuffToBeDisable.Length)
             {
                 playerDependency = new GameObject[GameController.instance.plantBomb.fpsStuffToBeDisable.Length];
             }
@@ -356,6 +356,7 @@ public class BomberEnemyAI : MonoBehaviour
         GameController.instance.ui.ShowHintsPopUp("Bomb Planted", "Bomb Has been Planted");
         // Stored so that a later defuser can find this bomb.
         GameController.instance.plantedBomb = bomb;
+        GameController.instance.levelBorder.SetLevelBorderOnBombPlant();
     }
 
     public void OnDefuseBomb()

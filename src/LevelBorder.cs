@@ -17,6 +17,11 @@ public class LevelBorder : MonoBehaviour
         gameObject.GetComponent<BoxCollider>().isTrigger = true;
     }
 
+    void OnTriggerEnter(Collider other)
+    {
+        OnLevelBorderCross();
+    }
+
     public void OnLevelBorderCross()
     {
         GameController.instance.levelHandler.OnLevelBorderCross();

@@ -61,9 +61,8 @@ public class LevelScroller : MonoBehaviour
     public void RightMove()
     {
 
-        // CurrentIndex can drop to -1 here. The last card's offset then equals Length, which the
-        // bound check skips.
-        if (CurrentIndex >= 0)
+        // The lowest index is 0, so the first card stays in the front slot.
+        if (CurrentIndex > 0)
         {
             CurrentIndex--;
             Debug.Log("Right = " + CurrentIndex);
