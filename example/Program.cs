@@ -1,4 +1,4 @@
-// Plays the engine's part: loads the mission, runs its frames and prints each step as its outcome shows,
+// Plays the engine's part: loads the mission, runs its frames and prints each step's outcome when it shows,
 // then loads the level select screen and presses its buttons.
 using System;
 using System.Linq;
@@ -8,43 +8,42 @@ using UnityStandardAssets.Utility;
 
 var (game, bomber, defuser) = Scenes.Mission();
 UIController ui = game.ui;
-Collider border = game.levelBorder.GetComponent<BoxCollider>();
-string Shown(GameObject[] objects) => string.Join(", ", objects.Select(shown => shown.name + (shown.activeSelf ? " on" : " off")));
-string Following(BomberEnemyAI who) => $"enemy camera on, at {who.gameObject.name}'s camera target: {game.bomberEnemyCam.GetComponent<SmoothFollow>().target == who.enemyCameraTarget}; " + Shown(game.plantBomb.fpsStuffToBeDisable.Append(ui.hudParent).ToArray());
+GameObject[] view = game.plantBomb.fpsStuffToBeDisable.Append(ui.hudParent).Append(game.bomberEnemyCam).ToArray();
+string Shown(params GameObject[] objects) => string.Join(", ", objects.Select(shown => shown.name + (shown.activeSelf ? " on" : " off")));
+string Camera(BomberEnemyAI who) => game.bomberEnemyCam.activeSelf
+    ? $"camera follows {who.gameObject.name}: {game.bomberEnemyCam.GetComponent<SmoothFollow>().target == who.enemyCameraTarget}; {Shown(view)}" : null;
+string Walk() => "the player walks into the level border: " + (EngineLoop.Walk(game.fpsPlayer.gameObject, game.levelBorder.GetComponent<BoxCollider>())
+    ? "crossed" : "blocked") + "; " + Shown(game.ui.gameOverPanel);
 
-Console.WriteLine("== Bomb mission ==");
-Console.WriteLine("the player walks into the level border: " + (EngineLoop.Walk(game.fpsPlayer.gameObject, border) ? "crossed" : "blocked"));
-Run(
-    () => game.fpsPlayer.crosshairEnabled ? null : "crosshair off",
-    () => game.bomberEnemyCam.activeSelf ? Following(bomber) : null,
+Console.WriteLine("== Bomb mission ==\n" + Walk());
+Run(() => game.fpsPlayer.crosshairEnabled ? null : "crosshair off",
+    () => Camera(bomber),
     () => bomber.currentState == BomberEnemyAI.State.Plant ? $"bomber at {bomber.transform.position}, planting" : null,
-    () => game.plantedBomb ? $"bomb planted at {game.plantedBomb.transform.position}, scale {game.plantedBomb.transform.localScale}; filler {ui.filler.fillAmount:F2}; "
-        + $"pop-up: {ui.hintsTitle.text}; {Shown(new[] { ui.timerObj, game.bomberDestination.gameObject })}; border is a trigger: {border.isTrigger}" : null,
-    () => bomber ? null : $"bomber gone; {Shown(game.plantBomb.fpsStuffToBeDisable.Concat(new[] { ui.hudParent, game.bomberEnemyCam, game.levelHandler.enemyWave }).ToArray())}; crosshair {(game.fpsPlayer.crosshairEnabled ? "on" : "off")}; bomb timer {ui.timerObj.GetComponent<UnityEngine.UI.Text>().text}");
+    () => game.plantedBomb ? $"bomb planted at {game.plantedBomb.transform.position}, scale {game.plantedBomb.transform.localScale.x}; filler {ui.filler.fillAmount:F2}; "
+        + $"{ui.hintsTitle.text}; {Shown(ui.timerObj, game.bomberDestination.gameObject)}; border is a trigger: {game.levelBorder.GetComponent<BoxCollider>().isTrigger}" : null,
+    () => bomber ? null : $"bomber gone; crosshair on: {game.fpsPlayer.crosshairEnabled}; {Shown(view.Append(game.levelHandler.enemyWave).ToArray())}; "
+        + $"timer {ui.timerObj.GetComponent<UnityEngine.UI.Text>().text}");
 
 Console.WriteLine("the defuser is activated");
 defuser.gameObject.SetActive(true);
 GameObject bomb = game.plantedBomb;
 LineRenderer wire = defuser.defuseKit.transform.GetChild(0).GetComponent<LineRenderer>();
-Run(
-    () => game.levelHandler.enemyWave.transform.GetChild(0).GetComponent<NavMeshAgent>().isStopped ? "the wave's enemies are back to normal; " + Shown(new[] { defuser.defuseKit }) : null,
-    () => game.bomberEnemyCam.activeSelf ? Following(defuser) : null,
-    () => defuser.currentState == BomberEnemyAI.State.Defuse ? $"defuser at {defuser.transform.position}, {Shown(new[] { defuser.defuseKit })}" : null,
+Run(() => game.levelHandler.enemyWave.transform.GetChild(0).GetComponent<NavMeshAgent>().isStopped ? "the wave's enemies are back to normal; " + Shown(defuser.defuseKit) : null,
+    () => Camera(defuser),
+    () => defuser.currentState == BomberEnemyAI.State.Defuse ? $"defuser at {defuser.transform.position}; {Shown(defuser.defuseKit)}" : null,
     () => wire.GetPosition(1).magnitude > 0 ? $"kit wire from {wire.GetPosition(0)} to the bomb at {wire.GetPosition(1)}" : null,
-    () => game.isBombDefuse ? $"filler {ui.filler.fillAmount:F2}; pop-up: {ui.hintsTitle.text}; timer stopped: {ui.timerObj.GetComponent<TimerController>().isCalculateTime}; "
-        + $"{Shown(new[] { ui.timerObj, bomb.transform.GetChild(0).gameObject })}; bomb sound {(bomb.GetComponent<AudioSource>().enabled ? "on" : "off")}" : null,
-    () => ui.gameOverPanel.activeSelf ? "game over panel shows" : null);
+    () => game.isBombDefuse ? $"filler {ui.filler.fillAmount:F2}; {ui.hintsTitle.text}; timer stopped: {ui.timerObj.GetComponent<TimerController>().isCalculateTime}; "
+        + $"{Shown(ui.timerObj, bomb.transform.GetChild(0).gameObject)}; sound on: {bomb.GetComponent<AudioSource>().enabled}" : null,
+    () => ui.gameOverPanel.activeSelf ? Shown(ui.gameOverPanel) : null);
 
-Console.WriteLine("== Bomb mission, the player leaves after the plant ==");
+Console.WriteLine("== Bomb mission: the player leaves after the plant ==");
 (game, bomber, defuser) = Scenes.Mission();
-border = game.levelBorder.GetComponent<BoxCollider>();
 Run(() => game.plantedBomb ? "bomb planted" : null);
-Console.WriteLine("the player walks into the level border: " + (EngineLoop.Walk(game.fpsPlayer.gameObject, border) ? "crossed" : "blocked")
-    + "; game over panel " + (game.ui.gameOverPanel.activeSelf ? "shows" : "hidden"));
+Console.WriteLine(Walk());
 
 Console.WriteLine("== Level select ==");
 LevelScroller scroller = Scenes.LevelSelect();
-foreach (Action button in new Action[] { scroller.LeftMove, scroller.LeftMove, scroller.LeftMove, scroller.LeftMove, scroller.RightMove, scroller.RightMove, scroller.RightMove, scroller.RightMove })
+foreach (Action button in Enumerable.Repeat<Action>(scroller.LeftMove, 4).Concat(Enumerable.Repeat<Action>(scroller.RightMove, 4)))
 {
     button();
     for (int frame = 0; frame < 20; frame++)

@@ -7,11 +7,7 @@ using UnityStandardAssets.Utility;
 
 public static class Scenes
 {
-    /// <summary>
-    /// A fresh mission: the game controller with its UI, the level handler with a wave of two enemies, the
-    /// player, the enemy camera, the bomb spot, the level border, the bomb prefab, a Terrorist bomber standing
-    /// and a CounterTerrorist defuser, inactive until the bomb is planted.
-    /// </summary>
+    /// <summary>A fresh mission; the defuser is inactive until the bomb is planted.</summary>
     public static (GameController game, BomberEnemyAI bomber, BomberEnemyAI defuser) Mission()
     {
         EngineLoop.NewScene();
@@ -30,7 +26,7 @@ public static class Scenes
         game.levelHandler.enemyWave = Make("EnemyWave", null, false);
         for (int i = 0; i < 2; i++)
         {
-            Make("Enemy" + i, game.levelHandler.enemyWave, true, new Vector3(3 * i, 0, 15)).AddComponent<NavMeshAgent>();
+            Make("Enemy" + i, game.levelHandler.enemyWave).AddComponent<NavMeshAgent>();
         }
 
         GameObject player = Make("Player", null, true, new Vector3(0, 0, 10));
@@ -63,10 +59,10 @@ public static class Scenes
         BomberEnemyAI bomber = body.AddComponent<BomberEnemyAI>();
         bomber.currentType = type;
         bomber.currentState = BomberEnemyAI.State.Standing;
-        bomber.handBomb = Make("HandBomb", body, false, new Vector3(0.3f, 1, 0));
+        bomber.handBomb = Make("HandBomb", body, false);
         bomber.pickAndPlantBomb = Make("PickAndPlantBomb", body, false, new Vector3(0.5f, 0, 0.5f));
-        bomber.enemyCameraTarget = Make("CameraTarget", body, true, new Vector3(0, 2, -3)).transform;
-        bomber.defuseKit = Make("DefuseKit", body, false, new Vector3(0, 0, 0.5f));
+        bomber.enemyCameraTarget = Make("CameraTarget", body).transform;
+        bomber.defuseKit = Make("DefuseKit", body, false);
         for (int i = 0; i < 2; i++)
         {
             Make("Wire" + i, bomber.defuseKit, true, new Vector3(0.2f * i, 0, 0)).AddComponent<LineRenderer>();
@@ -87,9 +83,7 @@ public static class Scenes
         return made;
     }
 
-    /// <summary>
-    /// The level select screen: five cards, each in its slot, the first in front.
-    /// </summary>
+    /// <summary>The level select screen: five cards, each in its slot, the first in front.</summary>
     public static LevelScroller LevelSelect()
     {
         EngineLoop.NewScene();

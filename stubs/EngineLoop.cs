@@ -8,7 +8,6 @@ using UnityEngine;
 public static class EngineLoop
 {
     internal static readonly List<GameObject> objects = new List<GameObject>();
-    /// <summary>Game time in seconds.</summary>
     public static double time;
 
     public static void NewScene()
@@ -18,28 +17,22 @@ public static class EngineLoop
         time = 0;
     }
 
-    /// <summary>
-    /// One frame: Start once before a behaviour's first Update, Update on enabled behaviours of active
-    /// objects, the coroutines whose wait is over, the tweens; then destroyed objects leave.
-    /// </summary>
+    /// <summary>Start once before the first Update, Update, due coroutines, tweens; destroyed objects leave.</summary>
     public static void Frame()
     {
         time += Time.deltaTime;
-        foreach (Behaviour behaviour in Running().Where(behaviour => !behaviour.started))
+        foreach (Behaviour behaviour in Running(true).Where(behaviour => !behaviour.started))
         {
             behaviour.started = true;
             Send(behaviour, "Start");
         }
-        Running().ForEach(behaviour => Send(behaviour, "Update"));
-        Running<MonoBehaviour>(false).ForEach(behaviour => behaviour.ResumeCoroutines());
+        Running(true).ForEach(behaviour => Send(behaviour, "Update"));
+        Running(false).OfType<MonoBehaviour>().ToList().ForEach(behaviour => behaviour.ResumeCoroutines());
         LeanTween.Advance();
         objects.RemoveAll(gameObject => gameObject.destroyed);
     }
 
-    /// <summary>
-    /// A trigger lets the body through and sends OnTriggerEnter with the body's collider to the trigger's
-    /// behaviours; a solid collider blocks it and sends nothing. Returns whether the body went through.
-    /// </summary>
+    /// <summary>A trigger lets the body through and sends OnTriggerEnter; a solid collider blocks it.</summary>
     public static bool Walk(GameObject body, Collider into)
     {
         if (!into.isTrigger)
@@ -51,11 +44,8 @@ public static class EngineLoop
         return true;
     }
 
-    static List<T> Running<T>(bool enabledOnly) where T : Behaviour =>
-        objects.Where(gameObject => gameObject.activeInHierarchy).SelectMany(gameObject => gameObject.components).OfType<T>()
-            .Where(behaviour => behaviour.enabled || !enabledOnly).ToList();
-
-    static List<Behaviour> Running() => Running<Behaviour>(true);
+    static List<Behaviour> Running(bool enabledOnly) => objects.Where(gameObject => gameObject.activeInHierarchy)
+        .SelectMany(gameObject => gameObject.components).OfType<Behaviour>().Where(behaviour => behaviour.enabled || !enabledOnly).ToList();
 
     internal static void Send(Component target, string message, params object[] arguments)
     {

@@ -2,20 +2,19 @@
 // to the target that it is given.
 using UnityEngine;
 
-namespace UnityStandardAssets.Utility
+namespace UnityStandardAssets.Utility;
+
+public class SmoothFollow : MonoBehaviour
 {
-    public class SmoothFollow : MonoBehaviour
+    public Transform target;
+
+    public void SetTarget(Transform newTarget) => target = newTarget;
+
+    void Update()
     {
-        public Transform target;
-
-        public void SetTarget(Transform newTarget) => target = newTarget;
-
-        void Update()
+        if (target)
         {
-            if (target)
-            {
-                transform.position = target.position;
-            }
+            transform.position = target.position;
         }
     }
 }
