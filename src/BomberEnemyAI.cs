@@ -158,9 +158,8 @@ public class BomberEnemyAI : MonoBehaviour
                 }
                 break;
             case State.Plant:
-                // Progress grows by 0.05 per frame, not per second, so the time depends on frame
-                // rate. With bombPlantTime 10 it takes 200 steps.
-                bombProgressTime += 0.05f;
+                // Progress grows by the frame's elapsed time, so bombPlantTime is in seconds.
+                bombProgressTime += Time.deltaTime;
                 GameController.instance.ui.ShowFiller(bombProgressTime / bombPlantTime);
                 if (bombProgressTime >= bombPlantTime)
                 {
@@ -252,8 +251,8 @@ public class BomberEnemyAI : MonoBehaviour
                 }
                 break;
             case State.Defuse:
-                // Frame-based like planting: bombDefuseTime 10 needs 200 steps.
-                bombProgressTime += 0.05f;
+                // Timed in seconds like planting.
+                bombProgressTime += Time.deltaTime;
                 GameController.instance.ui.ShowFiller(bombProgressTime / bombDefuseTime);
                 if (bombProgressTime >= bombDefuseTime)
                 {

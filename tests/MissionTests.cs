@@ -39,7 +39,7 @@ public class MissionTests
         RunUntil(() => bomber.currentState == BomberEnemyAI.State.Plant);
         Assert.InRange(Vector3.Distance(bomber.transform.position, game.bomberDestination.position), 0, 1);
         EngineLoop.Frame();
-        Assert.Equal(0.05f / bomber.bombPlantTime, ui.filler.fillAmount, 5);
+        Assert.Equal(Time.deltaTime / bomber.bombPlantTime, ui.filler.fillAmount, 5);
         RunUntil(() => game.plantedBomb);
         Assert.InRange(ui.filler.fillAmount, 1, 1.01f);
         GameObject bomb = game.plantedBomb;
